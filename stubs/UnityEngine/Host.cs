@@ -81,8 +81,11 @@ namespace UnityEngine
             for (int i = 0; i < frames && !QuitRequested; i++) Step();
         }
 
-        /// <summary>One frame: Start, Update, coroutines, destroys, then a pending scene load.</summary>
-        public static void Step()
+        /// <summary>
+        /// One frame: Start, then the host's input (a click, as the event system would pass it on),
+        /// Update, coroutines, destroys, then a pending scene load.
+        /// </summary>
+        public static void Step(Action input = null)
         {
             frame++;
             Time.time = frame * FrameTime;
@@ -98,6 +101,7 @@ namespace UnityEngine
                     Call(behaviour, "Start");
                 }
             }
+            input?.Invoke();
             foreach (MonoBehaviour behaviour in Behaviours())
                 if (behaviour.started && Alive(behaviour) && behaviour.isActiveAndEnabled) Call(behaviour, "Update");
 
