@@ -19,6 +19,7 @@ public class Player
         Host.Reset(dataDir);
         Scenes.Register();
         Host.LoadScene("MainScreen");
+        Host.Step();
     }
 
     public static void Main(string[] args)
@@ -148,7 +149,7 @@ public class Player
         var labels = Enumerable.Range(2, 8).Select(slot => face.transform.GetChild(slot).GetChild(1))
             .Select(label => label.gameObject.activeSelf ? label.GetComponent<TextMesh>().text : "_");
         Transform hand = face.transform.GetChild(10);
-        return "clock " + face.name.ToLowerInvariant() + ", " + face.transform.GetChild(1).GetComponent<Renderer>().material.color
+        return face.name.ToLowerInvariant() + ", " + face.transform.GetChild(1).GetComponent<Renderer>().material.color
             + ", labels " + string.Join(" ", labels) + ", hand " + hand.rotation.eulerAngles.z;
     }
 }

@@ -8,9 +8,12 @@ using UnityEngine.UI;
 
 public static class Scenes
 {
+    /// <summary>The result canvas prefab that each round instantiates at its end.</summary>
+    public static GameObject ResultCanvas { get; private set; }
+
     public static void Register()
     {
-        GameObject resultCanvas = Host.Prefab("ResultCanvas");
+        GameObject resultCanvas = ResultCanvas = Host.Prefab("ResultCanvas");
         GameObject settings = SettingsPrefab(resultCanvas);
 
         resultCanvas.AddComponent<Canvas>();

@@ -41,6 +41,7 @@ namespace UnityEngine
         /// <summary>Forgets every object, scene and setting, and points persistentDataPath at dataPath.</summary>
         public static void Reset(string dataPath)
         {
+            foreach (GameObject root in roots.ToArray()) DestroyNow(root);
             roots.Clear(); builders.Clear(); destroys.Clear(); routines.Clear(); pressed.Clear(); keysDown.Clear();
             pendingScene = null; SceneName = null; QuitRequested = false; frame = 0; Time.time = 0f;
             Screen.sleepTimeout = 0;
