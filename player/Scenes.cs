@@ -243,7 +243,9 @@ public static class Scenes
     static GameObject ClockFace(string name, GameObject clock)
     {
         GameObject face = Make(name, clock);
-        Make("Frame", face).AddComponent<Renderer>().tag = "PerceptualFrameColor";
+        Renderer frame = Make("Frame", face).AddComponent<Renderer>();
+        frame.tag = "PerceptualFrameColor";
+        frame.material.color = Color.black;
         Make("Background", face).AddComponent<Renderer>().tag = "PerceptualBackgroundColor";
         for (int slot = 2; slot < 10; slot++)
         {
