@@ -39,9 +39,13 @@ public class Player
         }
     }
 
-    /// <summary>Runs one command; each runs at least one frame, a click between Start and Update as in Unity.</summary>
+    /// <summary>
+    /// Runs one command; each runs at least one frame, a click between Start and Update as in Unity.
+    /// A scene that it loads runs its first frame too, as Unity draws a screen only after that.
+    /// </summary>
     public void Execute(string line)
     {
+        int loads = Host.SceneLoads;
         string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         string command = words.Length > 0 ? words[0] : "";
         if (command == "click" && words.Length == 2) Host.Step(() => Click(words[1]));
@@ -57,6 +61,11 @@ public class Player
         else
         {
             output.WriteLine("unknown command: " + line);
+            Host.Step();
+        }
+        while (loads != Host.SceneLoads && !Host.QuitRequested)
+        {
+            loads = Host.SceneLoads;
             Host.Step();
         }
     }

@@ -49,6 +49,13 @@ public class MenuTests
         game.Run("click btnRms");
         Assert.Equal("GamePlay", Host.SceneName);
         Assert.True(game.Shows("bgImage: image rmsBackground"));
+
+        // Typed straight after a screen loads, a click meets the menu as it is shown.
+        using var bought = new Game("visualGame=1");
+        string printed = bought.Run("click btnVisual", "click back", "click btnVisual");
+        Assert.DoesNotContain("Store:", printed);
+        Assert.Equal("GamePlay", Host.SceneName);
+        Assert.True(bought.Shows("bgImage: image visualBackground"));
     }
 
     [Fact]

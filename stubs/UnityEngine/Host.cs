@@ -28,6 +28,8 @@ namespace UnityEngine
 
         public static bool QuitRequested { get; internal set; }
         public static string SceneName { get; private set; }
+        /// <summary>How many scenes have been loaded, the same one again included.</summary>
+        public static int SceneLoads { get; private set; }
         public static IReadOnlyList<GameObject> Roots => roots.ToArray();
 
         class Routine
@@ -59,6 +61,7 @@ namespace UnityEngine
             foreach (GameObject root in roots.ToArray())
                 if (!root.keep) DestroyNow(root);
             SceneName = name;
+            SceneLoads++;
             if (!builders.TryGetValue(name, out Action builder)) throw new ArgumentException("no scene named " + name);
             building = true;
             try { builder(); } finally { building = false; }
