@@ -71,7 +71,7 @@ namespace UnityEngine
         /// <summary>An object outside the scene, never started, for Instantiate.</summary>
         public static GameObject Prefab(string name)
         {
-            var go = new GameObject(name) { prefab = true };
+            var go = new GameObject(name);
             roots.Remove(go);
             return go;
         }

@@ -36,7 +36,6 @@ namespace UnityEngine
     {
         public string tag = "Untagged";
         [NonSerialized] internal bool active = true;
-        [NonSerialized] internal bool prefab;
         [NonSerialized] internal bool keep;
         [NonSerialized] internal readonly List<Component> components = new List<Component>();
 
