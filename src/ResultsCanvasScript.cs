@@ -104,8 +104,8 @@ public class ResultsCanvasScript : MonoBehaviour {
             // This is the elapsed time since the master's startTime, in seconds of game time.
             float timeTaken = Time.time - ConcentrationMaster.instance.startTime;
             // For 130 seconds elapsed, minutes is "2" and seconds is "10".
-            string minutes = ((int)timeTaken / 60).ToString();
-            string seconds = (timeTaken % 60).ToString("f0");
+            string minutes = ((int)Math.Round(timeTaken) / 60).ToString();
+            string seconds = ((int)Math.Round(timeTaken) % 60).ToString();
             // Five seconds per set are subtracted before dividing by the number of questions
             // asked. For example, 130 seconds with 2 sets of 10 gives (130 - 10) / 20 = 6.00
             // seconds.

@@ -9,7 +9,7 @@ public class ResultTests
     [InlineData("cube", "ResultText: Correct answers: / 7 out of 10 / 70.00%", "{\"date\":\"*\",\"delay\":\"0.5\",\"question\":\"10\",\"percantage\":\"70.00\"}", null, 0L)]
     [InlineData("rms", "ResultText: Average: 3.5", "{\"date\":\"*\",\"delay\":\"Realistic\",\"question\":\"25\",\"average\":\"3.50\"}", "RMS_LEADERBOARD_ID", 350L)]
     [InlineData("concentration", "ResultText: 19 out of 20 / 95.00% / 0 minutes 30 seconds /  Reaction time: 1.00", "{\"date\":\"*\",\"set_question\":\"Realistic\",\"reaction\":\"1.00\",\"percantage\":\"95.00\"}", "CONCENTRATION_LEADERBOARD_ID", 100L)]
-    [InlineData("concentration90", "ResultText: 18 out of 20 / 90.00% / 0 minutes 30 seconds /  Reaction time: 1.00", "{\"date\":\"*\",\"set_question\":\"Realistic\",\"reaction\":\"1.00\",\"percantage\":\"90.00\"}", null, 0L)]
+    [InlineData("concentration90", "ResultText: 18 out of 20 / 90.00% / 2 minutes 0 seconds /  Reaction time: 5.48", "{\"date\":\"*\",\"set_question\":\"Realistic\",\"reaction\":\"5.48\",\"percantage\":\"90.00\"}", null, 0L)]
     [InlineData("visual", "ResultText: 30 out of 40 / 75.00", "{\"date\":\"*\",\"delay\":\"Realistic\",\"sets\":\"-\",\"percantage\":\"75.00\"}", "VISUAL_LEADERBOARD_ID", 7500L)]
     [InlineData("spatial", "ResultText: Correct answers: / 3 out of 5 / 60.00%", "{\"date\":\"*\",\"delay\":\"Realistic\",\"question\":\"5\",\"percantage\":\"60.00\"}", "SPATIAL_LEADERBOARD_ID", 6000L)]
     [InlineData("perceptual", "ResultText: Correct answers: / 6 out of 12 / 50.00%", "{\"date\":\"*\",\"delay\":\"2\",\"question\":\"3-5\",\"percantage\":\"50.00\"}", null, 0L)]
@@ -30,7 +30,7 @@ public class ResultTests
             case "concentration":
             case "concentration90":
                 ConcentrationMaster c = ConcentrationMaster.instance;
-                (c.sets, c.number_of_questions, c.isRealistic, c.startTime) = (2, 10, true, Time.time - 30.004f);
+                (c.sets, c.number_of_questions, c.isRealistic, c.startTime) = (2, 10, true, Time.time - (setup == "concentration" ? 30.004f : 119.604f));
                 c.correctAnswers = setup == "concentration" ? 19 : 18;
                 break;
             case "visual":
