@@ -46,7 +46,7 @@ public class Clock : MonoBehaviour
             // The loop picks 8 minus the shown count distinct slots from 2 to 9. With 3 shown it
             // picks 5; with 8 it picks none. More than 8 shown would give a negative count and no
             // picks.
-            for (int i = 0; i < 8 - PerceptualMaster.instance.number_of_questions_to_hide; ++i)
+            for (int i = 0; i < 8 - PerceptualMaster.instance.number_of_numbers_to_show; ++i)
             {
                 do
                 {
@@ -74,7 +74,7 @@ public class Clock : MonoBehaviour
             // With at most five numbers shown at least three slots are in hideNumbers, so the hand
             // is aimed at one of them and this loop ends. If none had been picked it would never
             // end.
-            if (PerceptualMaster.instance.number_of_questions_to_hide <= 5)
+            if (PerceptualMaster.instance.number_of_numbers_to_show <= 5)
             {
                 int randomAngle;
                 do
@@ -164,7 +164,7 @@ public class Clock : MonoBehaviour
             int selectedHideNumber = 0;
             int index = 0;
 
-            for (int i = 0; i < 8 - PerceptualMaster.instance.number_of_questions_to_hide; ++i)
+            for (int i = 0; i < 8 - PerceptualMaster.instance.number_of_numbers_to_show; ++i)
             {
                 do
                 {
@@ -186,7 +186,7 @@ public class Clock : MonoBehaviour
                 }
             }
 
-            if (PerceptualMaster.instance.number_of_questions_to_hide <= 5)
+            if (PerceptualMaster.instance.number_of_numbers_to_show <= 5)
             {
                 int randomAngle;
                 do

@@ -10,9 +10,9 @@ public class PerceptualMaster : MonoBehaviour
     public float speed;
     public int number_of_questions;
     /// <summary>
-    /// How many numbers each clock shows, despite the name.
+    /// How many numbers each clock shows.
     /// </summary>
-    public int number_of_questions_to_hide;
+    public int number_of_numbers_to_show;
     public int question_counter;
     public List<int> correctAnswerList = new List<int>();
     public bool isRealistic;

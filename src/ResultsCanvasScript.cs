@@ -200,7 +200,7 @@ public class ResultsCanvasScript : MonoBehaviour {
             PerceptualMaster.instance.isStarted = false;
             int number_of_questions = PerceptualMaster.instance.number_of_questions;
             float delay = PerceptualMaster.instance.speed;
-            int number_of_questions_hidden = PerceptualMaster.instance.number_of_questions_to_hide;
+            int number_of_numbers_shown = PerceptualMaster.instance.number_of_numbers_to_show;
             int correct_answers = PerceptualMaster.instance.correctAnswers;
             // Each perceptual question counts as four answers, so 5 questions give a total of 20.
             Percentage percentage = new Percentage(correct_answers, 4 * number_of_questions);
@@ -215,9 +215,9 @@ public class ResultsCanvasScript : MonoBehaviour {
             else
             {
                 score.delay = delay.ToString();
-                // Outside realistic mode the value is stored as "questions-hidden", for example
-                // "5-2".
-                score.question = number_of_questions + "-" + number_of_questions_hidden;
+                // Outside realistic mode the value is stored as "questions-shown", for example
+                // "5-3".
+                score.question = number_of_questions + "-" + number_of_numbers_shown;
             }
             score.percantage = percentage.getPercentage().ToString("f2");
             saveScores<PerceptualScoreClass>(score.date, score.delay, score.question, score.percantage, "/perceptualScores.txt");

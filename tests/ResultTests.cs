@@ -41,7 +41,7 @@ public class ResultTests
                 break;
             case "perceptual":
                 PerceptualMaster p = PerceptualMaster.instance;
-                (p.correctAnswers, p.number_of_questions, p.speed, p.number_of_questions_to_hide) = (6, 3, 2f, 5);
+                (p.correctAnswers, p.number_of_questions, p.speed, p.number_of_numbers_to_show) = (6, 3, 2f, 5);
                 break;
         }
         Object.Instantiate(Scenes.ResultCanvas);

@@ -77,7 +77,7 @@ public class SettingsTests
                 Assert.Equal((1.5f, 30, true), (SpatialMaster.instance.delay, SpatialMaster.instance.number_of_questions, SpatialMaster.instance.isRealistic));
                 break;
             case "btnPerceptual":
-                Assert.Equal((2.5f, 20, 3, true), (PerceptualMaster.instance.speed, PerceptualMaster.instance.number_of_questions, PerceptualMaster.instance.number_of_questions_to_hide, PerceptualMaster.instance.isRealistic));
+                Assert.Equal((2.5f, 20, 3, true), (PerceptualMaster.instance.speed, PerceptualMaster.instance.number_of_questions, PerceptualMaster.instance.number_of_numbers_to_show, PerceptualMaster.instance.isRealistic));
                 break;
         }
     }

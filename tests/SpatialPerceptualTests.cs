@@ -82,7 +82,7 @@ public class SpatialPerceptualTests
         using var game = new Game();
         PerceptualMaster master = new GameObject("master").AddComponent<PerceptualMaster>();
         PerceptualMaster.instance = master;
-        master.number_of_questions_to_hide = shown;
+        master.number_of_numbers_to_show = shown;
         Clock clock = Scenes.ClockObject("clock", null);
         clock.Generate(rectangle, rectangle ? Color.black : Color.white, firstNumber, true);
 
