@@ -211,11 +211,10 @@ public class ConcentrationAnswerButton : MonoBehaviour {
         // The rule checks below only probe the answer. If neither rule matched, middle is right
         // and scores one; if either matched, the score is put back.
         int beforeMid = ConcentrationMaster.instance.correctAnswers;
-        Color a = new Color(0, 0, 0, 0);
 
         // Colour (0,0,0,0) belongs to the blank Triangle set at the start of a set. So the first
         // triangle skips the checks and middle scores.
-        if (TriangleQuestionGenerator.instance.prevTriangle.color != a)
+        if (TriangleQuestionGenerator.instance.prevTriangle.color != Color.clear)
         {
             Triangle previous = TriangleQuestionGenerator.instance.prevTriangle;
             Triangle cur = TriangleQuestionGenerator.instance.curTriangle;
