@@ -2,19 +2,19 @@
 public class Percentage {
     private float percentage;
 
-    /// <summary> Calculates percentage of divider in dividend </summary>
-    public Percentage(int divider, int dividend)
+    /// <summary> Calculates percentage of part in whole </summary>
+    public Percentage(int part, int whole)
     {
-        // This computes divider / dividend * 100. A zero dividend gives infinity or NaN instead of
+        // This computes part / whole * 100. A zero whole gives infinity or NaN instead of
         // an exception.
-        percentage = (float)divider / (float)dividend * 100f;
+        percentage = (float)part / whole * 100f;
     }
 
-    /// <summary> Calculates percentage of divider in dividend </summary>
-    public Percentage(float divider, int dividend)
+    /// <summary> Calculates percentage of part in whole </summary>
+    public Percentage(float part, int whole)
     {
         // This is the same formula with a float numerator, which keeps fractional counts.
-        percentage = divider / dividend * 100f;
+        percentage = part / whole * 100f;
     }
 
     /// <summary> Returns calculated percentage </summary>
