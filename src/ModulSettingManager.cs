@@ -517,7 +517,7 @@ public class ModulSettingManager : MonoBehaviour
         PerceptualMaster.instance.number_of_questions = perceptualQ[par2];
         // The count comes from the option text, not its index: index 1 means "3", which Clock uses
         // to decide how many numbers stay visible.
-        PerceptualMaster.instance.number_of_numbers_to_show = int.Parse(thirdDrop.options[thirdDrop.value].text.ToString());
+        PerceptualMaster.instance.number_of_numbers_to_show = int.Parse(thirdDrop.options[thirdDrop.value].text);
         PerceptualMaster.instance.isStarted = true;
         
         PerceptualMaster.instance.startModule();

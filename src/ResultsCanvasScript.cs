@@ -89,7 +89,7 @@ public class ResultsCanvasScript : MonoBehaviour {
                 score.delay = RmsMaster.instance.speed.ToString();
             }
             // For this module the third column holds the average, not a percentage.
-            saveScores<RmsScoreClass>(score.date, score.delay.ToString(), score.question.ToString(), score.average, "/rmsScores.txt");
+            saveScores<RmsScoreClass>(score.date, score.delay, score.question, score.average, "/rmsScores.txt");
             if (RmsMaster.instance.isRealistic)
             {
                 PlayGamesScript.AddScoreToLeaderboard("RMS_LEADERBOARD_ID", (long)(RmsMaster.instance.correctDigits.Average() * 100));
