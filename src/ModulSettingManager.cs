@@ -374,10 +374,10 @@ public class ModulSettingManager : MonoBehaviour
     }
 
     /// <summary>
-    /// par1 and par2 are dropdown indexes into cubeDelays and cubeQ. In realistic mode the picks
-    /// are not saved, so the last manual picks return next time.
+    /// firstIndex and secondIndex are dropdown indexes into cubeDelays and cubeQ. In realistic
+    /// mode the picks are not saved, so the last manual picks return next time.
     /// </summary>
-    private void loadCube(int par1, int par2)
+    private void loadCube(int firstIndex, int secondIndex)
     {
         
         if (isRealistic)
@@ -391,19 +391,19 @@ public class ModulSettingManager : MonoBehaviour
         else
         {
             CubeMaster.instance.isRealistic = false;
-            CubeMaster.instance.speed = cubeDelays[par1];
+            CubeMaster.instance.speed = cubeDelays[firstIndex];
             PlayerPrefs.SetInt("CubeRealistic", 0);
             
-            PlayerPrefs.SetInt("CubeDelay", par1);
-            PlayerPrefs.SetInt("CubeQ", par2);
+            PlayerPrefs.SetInt("CubeDelay", firstIndex);
+            PlayerPrefs.SetInt("CubeQ", secondIndex);
         }
         
-        CubeMaster.instance.number_of_questions = cubeQ[par2];
+        CubeMaster.instance.number_of_questions = cubeQ[secondIndex];
         CubeMaster.instance.isStarted = true;
         CubeMaster.instance.startModule();
     }
 
-    private void loadRms(int par1, int par2)
+    private void loadRms(int firstIndex, int secondIndex)
     {
         if (isRealistic)
         {
@@ -415,18 +415,18 @@ public class ModulSettingManager : MonoBehaviour
             RmsMaster.instance.isRealistic = false;
             PlayerPrefs.SetInt("RmsRealistic", 0);
             
-            PlayerPrefs.SetInt("RmsDelay", par1);
-            PlayerPrefs.SetInt("RmsQ", par2);
+            PlayerPrefs.SetInt("RmsDelay", firstIndex);
+            PlayerPrefs.SetInt("RmsQ", secondIndex);
         }
         // Unlike the cube, the delay here always comes from the dropdown, which realistic mode has
         // already forced to the last entry.
-        RmsMaster.instance.speed = rmsDelays[par1];
-        RmsMaster.instance.number_of_questions = rmsQ[par2];
+        RmsMaster.instance.speed = rmsDelays[firstIndex];
+        RmsMaster.instance.number_of_questions = rmsQ[secondIndex];
         RmsMaster.instance.isStarted = true;
         RmsMaster.instance.startModule();
     }
 
-    private void loadConcentration(int par1, int par2)
+    private void loadConcentration(int firstIndex, int secondIndex)
     {
         if (isRealistic)
         {
@@ -438,17 +438,17 @@ public class ModulSettingManager : MonoBehaviour
             ConcentrationMaster.instance.isRealistic = false;
             PlayerPrefs.SetInt("ConcentrationRealistic", 0);
             
-            PlayerPrefs.SetInt("ConcentrationSet", par1);
-            PlayerPrefs.SetInt("ConcentrationQ", par2);
+            PlayerPrefs.SetInt("ConcentrationSet", firstIndex);
+            PlayerPrefs.SetInt("ConcentrationQ", secondIndex);
         }
 
-        ConcentrationMaster.instance.sets = concentrationSets[par1];
-        ConcentrationMaster.instance.number_of_questions = concentrationQ[par2];
+        ConcentrationMaster.instance.sets = concentrationSets[firstIndex];
+        ConcentrationMaster.instance.number_of_questions = concentrationQ[secondIndex];
         ConcentrationMaster.instance.isStarted = true;
         ConcentrationMaster.instance.startModule();
     }
 
-    private void loadVisual(int par1, int par2)
+    private void loadVisual(int firstIndex, int secondIndex)
     {
         if (isRealistic)
         {
@@ -460,21 +460,21 @@ public class ModulSettingManager : MonoBehaviour
             VisualMaster.instance.isRealistic = false;
             PlayerPrefs.SetInt("VisualRealistic", 0);
             
-            PlayerPrefs.SetInt("VisualSet", par2);
-            PlayerPrefs.SetInt("VisualDelay", par1);
+            PlayerPrefs.SetInt("VisualSet", secondIndex);
+            PlayerPrefs.SetInt("VisualDelay", firstIndex);
             // Both saving and assigning read the third dropdown directly, since only two indexes
             // are passed in.
             PlayerPrefs.SetInt("VisualColor", thirdDrop.GetComponent<Dropdown>().value);
         }
         
-        VisualMaster.instance.delay = visualDelays[par1];
-        VisualMaster.instance.sets = visualSets[par2];
+        VisualMaster.instance.delay = visualDelays[firstIndex];
+        VisualMaster.instance.sets = visualSets[secondIndex];
         VisualMaster.instance.colorMix = colors[thirdDrop.GetComponent<Dropdown>().value];
         VisualMaster.instance.isStarted = true;
         VisualMaster.instance.startModule();
     }
 
-    private void loadSpatial(int par1, int par2)
+    private void loadSpatial(int firstIndex, int secondIndex)
     {
         if (isRealistic)
         {
@@ -486,17 +486,17 @@ public class ModulSettingManager : MonoBehaviour
             SpatialMaster.instance.isRealistic = false;
             PlayerPrefs.SetInt("SpatialRealistic", 0);
             
-            PlayerPrefs.SetInt("SpatialDelay", par1);
-            PlayerPrefs.SetInt("SpatialQ", par2);
+            PlayerPrefs.SetInt("SpatialDelay", firstIndex);
+            PlayerPrefs.SetInt("SpatialQ", secondIndex);
         }
         
-        SpatialMaster.instance.delay = spatialDelays[par1];
-        SpatialMaster.instance.number_of_questions = spatialQ[par2];
+        SpatialMaster.instance.delay = spatialDelays[firstIndex];
+        SpatialMaster.instance.number_of_questions = spatialQ[secondIndex];
         SpatialMaster.instance.isStarted = true;
         SpatialMaster.instance.startModule();
     }
 
-    private void loadPerceptual(int par1, int par2)
+    private void loadPerceptual(int firstIndex, int secondIndex)
     {
         if (isRealistic)
         {
@@ -508,13 +508,13 @@ public class ModulSettingManager : MonoBehaviour
             PerceptualMaster.instance.isRealistic = false;
             PlayerPrefs.SetInt("PerceptualRealistic", 0);
             
-            PlayerPrefs.SetInt("PerceptualQ", par2);
-            PlayerPrefs.SetInt("PerceptualDelay", par1);
+            PlayerPrefs.SetInt("PerceptualQ", secondIndex);
+            PlayerPrefs.SetInt("PerceptualDelay", firstIndex);
             PlayerPrefs.SetInt("PerceptualNumber", thirdDrop.value);
         }
         
-        PerceptualMaster.instance.speed = perceptualDelays[par1];
-        PerceptualMaster.instance.number_of_questions = perceptualQ[par2];
+        PerceptualMaster.instance.speed = perceptualDelays[firstIndex];
+        PerceptualMaster.instance.number_of_questions = perceptualQ[secondIndex];
         // The count comes from the option text, not its index: index 1 means "3", which Clock uses
         // to decide how many numbers stay visible.
         PerceptualMaster.instance.number_of_numbers_to_show = int.Parse(thirdDrop.options[thirdDrop.value].text);
