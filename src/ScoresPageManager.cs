@@ -151,10 +151,10 @@ public class ScoresPageManager : MonoBehaviour {
                     Entry.transform.GetChild(1).GetComponent<Text>().text = scores[i].delay;
                     Entry.transform.GetChild(2).GetComponent<Text>().text = scores[i].question;
                     Entry.transform.GetChild(3).GetComponent<Text>().text = scores[i].percantage;
-                    GameObject prefab = Instantiate(Entry);
+                    GameObject row = Instantiate(Entry);
                     // The false argument keeps the clone's local layout under the content's layout
                     // rather than its world position.
-                    prefab.transform.SetParent(Content.transform, false);
+                    row.transform.SetParent(Content.transform, false);
                 }
             }
             else if (typeof(T) == typeof(RmsScoreClass))
@@ -166,8 +166,8 @@ public class ScoresPageManager : MonoBehaviour {
                     Entry.transform.GetChild(1).GetComponent<Text>().text = scores[i].delay;
                     Entry.transform.GetChild(2).GetComponent<Text>().text = scores[i].question;
                     Entry.transform.GetChild(3).GetComponent<Text>().text = scores[i].average;
-                    GameObject prefab = Instantiate(Entry);
-                    prefab.transform.SetParent(Content.transform, false);
+                    GameObject row = Instantiate(Entry);
+                    row.transform.SetParent(Content.transform, false);
                 }
             }
             else if (typeof(T) == typeof(ConcentrationScoreClass))
@@ -181,8 +181,8 @@ public class ScoresPageManager : MonoBehaviour {
                     Entry.transform.GetChild(1).GetComponent<Text>().text = scores[i].reaction;
                     Entry.transform.GetChild(2).GetComponent<Text>().text = scores[i].set_question;
                     Entry.transform.GetChild(3).GetComponent<Text>().text = scores[i].percantage;
-                    GameObject prefab = Instantiate(Entry);
-                    prefab.transform.SetParent(Content.transform, false);
+                    GameObject row = Instantiate(Entry);
+                    row.transform.SetParent(Content.transform, false);
                 }
             }
             else if (typeof(T) == typeof(VisualScoreClass))
@@ -194,8 +194,8 @@ public class ScoresPageManager : MonoBehaviour {
                     Entry.transform.GetChild(1).GetComponent<Text>().text = scores[i].delay;
                     Entry.transform.GetChild(2).GetComponent<Text>().text = scores[i].sets;
                     Entry.transform.GetChild(3).GetComponent<Text>().text = scores[i].percantage;
-                    GameObject prefab = Instantiate(Entry);
-                    prefab.transform.SetParent(Content.transform, false);
+                    GameObject row = Instantiate(Entry);
+                    row.transform.SetParent(Content.transform, false);
                 }
             }
             else if (typeof(T) == typeof(SpatialScoreClass))
@@ -207,8 +207,8 @@ public class ScoresPageManager : MonoBehaviour {
                     Entry.transform.GetChild(1).GetComponent<Text>().text = scores[i].delay;
                     Entry.transform.GetChild(2).GetComponent<Text>().text = scores[i].question;
                     Entry.transform.GetChild(3).GetComponent<Text>().text = scores[i].percantage;
-                    GameObject prefab = Instantiate(Entry);
-                    prefab.transform.SetParent(Content.transform, false);
+                    GameObject row = Instantiate(Entry);
+                    row.transform.SetParent(Content.transform, false);
                 }
             }
             else if (typeof(T) == typeof(PerceptualScoreClass))
@@ -220,8 +220,8 @@ public class ScoresPageManager : MonoBehaviour {
                     Entry.transform.GetChild(1).GetComponent<Text>().text = scores[i].delay;
                     Entry.transform.GetChild(2).GetComponent<Text>().text = scores[i].question;
                     Entry.transform.GetChild(3).GetComponent<Text>().text = scores[i].percantage;
-                    GameObject prefab = Instantiate(Entry);
-                    prefab.transform.SetParent(Content.transform, false);
+                    GameObject row = Instantiate(Entry);
+                    row.transform.SetParent(Content.transform, false);
                 }
             }
         }
