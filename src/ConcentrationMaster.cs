@@ -31,7 +31,7 @@ public class ConcentrationMaster : MonoBehaviour
     /// </summary>
     public void startModule()
     {
-        GameObject temp = Instantiate(concentrationGenerator);
-        temp.transform.SetParent(gameObject.transform);
+        GameObject generator = Instantiate(concentrationGenerator);
+        generator.transform.SetParent(gameObject.transform);
     }
 }

@@ -48,19 +48,19 @@ public class TriangleQuestionGenerator : MonoBehaviour
         buttonsCanvas.enabled = false;
         curQuestions.Clear();       // 문제 new 
 
-        int temp = Random.Range(0, 3);
+        int rule = Random.Range(0, 3);
         
 
-        curQuestions.Add(temp);
+        curQuestions.Add(rule);
 
         // There are three rule kinds and one is taken, so this loop always ends with a different
         // rule.
         do           // 두 문제의 비교 대상 동일하면 안됨 ex) 색 동일한 & 색 다른 문제 나옴 
         {
-            temp = Random.Range(0, 3);        // 무작위로 문제를 out
-        } while (curQuestions.Contains(temp));
+            rule = Random.Range(0, 3);        // 무작위로 문제를 out
+        } while (curQuestions.Contains(rule));
 
-        curQuestions.Add(temp);
+        curQuestions.Add(rule);
         // 문제 sync 
         switch (curQuestions[0])
         {
@@ -124,14 +124,14 @@ public class TriangleQuestionGenerator : MonoBehaviour
         } while (!checkPrevious());      // 비교 후, false면 
         
         // 삼각형 만들기 
-        SpriteRenderer temp = triangleGO.GetComponent<SpriteRenderer>();
+        SpriteRenderer triangleRenderer = triangleGO.GetComponent<SpriteRenderer>();
         // These values are written into the triangleGO template before Instantiate, so the new
         // copy takes them.
-        temp.sprite = sprites[rndDots];
-        temp.color = colors[rndColor];
-        Vector3 v3 = temp.transform.rotation.eulerAngles;
+        triangleRenderer.sprite = sprites[rndDots];
+        triangleRenderer.color = colors[rndColor];
+        Vector3 v3 = triangleRenderer.transform.rotation.eulerAngles;
         v3.z = orientations[rndOri];
-        temp.transform.rotation = Quaternion.Euler(v3);
+        triangleRenderer.transform.rotation = Quaternion.Euler(v3);
 
         
         Instantiate(triangleGO);       // 화면에 generate 
